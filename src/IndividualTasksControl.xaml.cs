@@ -165,10 +165,10 @@ namespace Solredex.CC.IndividualTasksUserControl
                 "  and  IndividualTaskTime <= '" + time.Date.ToString("yyyy-MM-dd 23:59:59") + "' ");
             }
 
-            // The grid always shows just the selected hour. For example, hour "8" gives the range
-            // "... 8:00:00" to "... 8:59:59".
-            DayControl.dataGrid.ItemsSource = individualTaskDAL.GetListArray(" IndividualTaskTime >=  datetime('" + m_SelectTime.Date.ToString("yyyy-MM-dd " + m_SelectHous + ":00:00") + "') "+
-                   " and  IndividualTaskTime <= '" + m_SelectTime.Date.ToString("yyyy-MM-dd " + m_SelectHous + ":59:59") + "' ");
+            // The grid always shows just the selected hour, put in with two digits. For example,
+            // hour "8" gives the range "... 08:00:00" to "... 08:59:59".
+            DayControl.dataGrid.ItemsSource = individualTaskDAL.GetListArray(" IndividualTaskTime >=  datetime('" + m_SelectTime.Date.ToString("yyyy-MM-dd " + m_SelectHous.PadLeft(2, '0') + ":00:00") + "') "+
+                   " and  IndividualTaskTime <= '" + m_SelectTime.Date.ToString("yyyy-MM-dd " + m_SelectHous.PadLeft(2, '0') + ":59:59") + "' ");
 
             if (IsRefresh)
             {

@@ -70,6 +70,7 @@ namespace Solredex.CC.IndividualTasksUserControl
                     {
                         button.Margin = new Thickness(5);
                     }
+                    else { button.Margin = new Thickness(0); }//无日程的按钮去掉标注
                     dt_Week = dt_Week.AddDays(1);                 
                 }
             }
