@@ -42,8 +42,8 @@ namespace Solredex.CC.IndividualTasksUserControl
 
 		private void calendar1_SelectedDatesChanged(object sender, SelectionChangedEventArgs e)
 		{
-			// Tells the hosting screen which date was picked.
-			this.SelectedDatesEvent(this.calendar1.SelectedDate.Value);//时间选择发生变化执行的事件
+			// Tells the hosting screen which date was picked. A deselected date tells nothing.
+			if (this.calendar1.SelectedDate.HasValue) { this.SelectedDatesEvent(this.calendar1.SelectedDate.Value); }//时间选择发生变化执行的事件
 		}
 	}
 }

@@ -109,8 +109,9 @@ namespace Solredex.CC.IndividualTasksUserControl
         /// </summary>
         void DatePicker_Day_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Reloads both the hour markers and the grid for the picked day.
-            ShowDayTask(DayControl.DatePicker_Day.SelectedDate.Value,true);
+            // Reloads both the hour markers and the grid for the picked day. A cleared picker
+            // gives no day, and the view stays as it is.
+            if (DayControl.DatePicker_Day.SelectedDate.HasValue) { ShowDayTask(DayControl.DatePicker_Day.SelectedDate.Value,true); }
         }
 
         /// <summary>
@@ -219,10 +220,12 @@ namespace Solredex.CC.IndividualTasksUserControl
                 if (result.GetValueOrDefault() && result.HasValue)
                 {
                     m_EditControl.txt_Title.Focus();
-                    return;
                 }
-                         
+                // Nothing is saved without a title, however the prompt is closed.
+                return;
             }
+            // A cleared date picker gives no date, and nothing is saved.
+            if (!m_EditControl.datePicker1.SelectedDate.HasValue) { return; }
 
             // Date comes from the picker; hour and minute come from the combo box text. Text that
             // cannot be read as a number becomes 0.
@@ -267,11 +270,11 @@ namespace Solredex.CC.IndividualTasksUserControl
             //编辑按钮
             m_Selectitem = (IndividualTaskModel)DayControl.dataGrid.SelectedItem;
 
-            // Clearing DataContext first makes the bindings re-evaluate even when the same item is
-            // selected again.
-            m_EditControl.DataContext = null;
+            // With no row selected the form is left as it is. Otherwise clearing DataContext first
+            // makes the bindings re-evaluate even when the same item is selected again.
             if (m_Selectitem != null)
             {
+                m_EditControl.DataContext = null;
                 // The edit tab is selected before the form is filled, because selecting any other
                 // tab resets the form.
                 tabControl_IndividualTasksManage.SelectedIndex = 3;

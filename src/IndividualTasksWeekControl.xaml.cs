@@ -32,8 +32,8 @@ namespace Solredex.CC.IndividualTasksUserControl
 
         private void datePicker1_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
-
-            SetWeekTime(datePicker1.SelectedDate.Value);
+            // A cleared picker gives no date, and the week stays as it is.
+            if (datePicker1.SelectedDate.HasValue) { SetWeekTime(datePicker1.SelectedDate.Value); }
         }
 
         void IndividualTasksWeekControl_Loaded(object sender, RoutedEventArgs e)
