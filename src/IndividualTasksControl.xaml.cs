@@ -216,8 +216,7 @@ namespace Solredex.CC.IndividualTasksUserControl
             {
                 PromptWindow pw = new PromptWindow();
                 pw.SetPromptText("请输入标题!");
-                bool? result = pw.ShowDialog();
-                if (result.GetValueOrDefault() && result.HasValue)
+                if (pw.ShowDialog() == true)
                 {
                     m_EditControl.txt_Title.Focus();
                 }
