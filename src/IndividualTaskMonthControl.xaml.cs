@@ -33,10 +33,10 @@ namespace Solredex.CC.IndividualTasksUserControl
 			DateTime timeEnd = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.DaysInMonth(timeStart.Year, timeStart.Month));
 			// The range is passed as text. In a 30-day month it runs from day 01 at 00:00:00
 			// through day 30 at 23:59:59, so tasks on the last day are still included.
-			List<IndividualTaskModel> List = individualTaskDAL.GetListMonthDistinct("(IndividualTaskTime  >='" + timeStart.Date.ToString("yyyy-MM-dd 00:00:00") + "'" + " and " + " IndividualTaskTime <='" + timeEnd.Date.ToString("yyyy-MM-dd 23:59:59") + "')");
-			if (List != null)
+			List<IndividualTaskModel> li_TaskDays = individualTaskDAL.GetListMonthDistinct("(IndividualTaskTime  >='" + timeStart.Date.ToString("yyyy-MM-dd 00:00:00") + "'" + " and " + " IndividualTaskTime <='" + timeEnd.Date.ToString("yyyy-MM-dd 23:59:59") + "')");
+			if (li_TaskDays != null)
 			{
-				int count = List.Count;
+				int count = li_TaskDays.Count;
 			}
 		}
 

@@ -152,7 +152,7 @@ namespace Solredex.CC.IndividualTasksUserControl
         public void ShowDayTask(DateTime time,bool IsRefresh)
         {
             // Stays empty unless IsRefresh is set. The marker loop below only runs in that case.
-            List<IndividualTaskModel> list1 =new List<IndividualTaskModel>();
+            List<IndividualTaskModel> li_DayTasks =new List<IndividualTaskModel>();
             // Stored so that a later hour change or a delete can requery the same day.
             m_SelectTime = time;
             DayControl.DatePicker_Day.SelectedDate = time;
@@ -162,7 +162,7 @@ namespace Solredex.CC.IndividualTasksUserControl
             {
                 // Loads the whole day, from 00:00:00 to 23:59:59, and is used only to mark which
                 // hours have tasks.
-                list1= individualTaskDAL.GetListArray(" IndividualTaskTime >= '" + time.Date.ToString("yyyy-MM-dd 00:00:00") + "'" +
+                li_DayTasks= individualTaskDAL.GetListArray(" IndividualTaskTime >= '" + time.Date.ToString("yyyy-MM-dd 00:00:00") + "'" +
                 "  and  IndividualTaskTime <= '" + time.Date.ToString("yyyy-MM-dd 23:59:59") + "' ");
             }
 
@@ -189,7 +189,7 @@ namespace Solredex.CC.IndividualTasksUserControl
                             System.Windows.Controls.Label lab_title = new System.Windows.Controls.Label { Content = string.Format("{0}:00 {1}", i,i<12?"am":"pm") };
                             sp.Children.Add(lab_title);
 
-                            if (list1.Find(m => m.IndividualTaskTime.Hour == i ) != null)
+                            if (li_DayTasks.Find(m => m.IndividualTaskTime.Hour == i ) != null)
                            {
                                 System.Windows.Controls.Label lab_cont = new System.Windows.Controls.Label { Content ="》》"};
                                sp.Children.Add(lab_cont);

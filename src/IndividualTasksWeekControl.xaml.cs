@@ -25,7 +25,7 @@ namespace Solredex.CC.IndividualTasksUserControl
         public IndividualTasksWeekControl()
         {
             InitializeComponent();
-            individualTaskDAL = new IndividualTaskDAL(System.Windows.Application.Current.Properties["DataBasePath"] + "\\individualtask.db"); ;
+            individualTaskDAL = new IndividualTaskDAL(System.Windows.Application.Current.Properties["DataBasePath"] + "\\individualtask.db");
             datePicker1.SelectedDateChanged += new EventHandler<SelectionChangedEventArgs>(datePicker1_SelectedDateChanged);
             this.Loaded += IndividualTasksWeekControl_Loaded;
         }
@@ -52,11 +52,11 @@ namespace Solredex.CC.IndividualTasksUserControl
             // DayOfWeek counts Sunday as 0. Shifting it makes Monday 0 and Sunday 6, so the week
             // always starts on Monday. For example, a Wednesday (3) becomes 2, and the week starts
             // two days earlier.
-            int DayOfWeek = (int)time.DayOfWeek - 1;
-            if (DayOfWeek == -1) { DayOfWeek = 6; }
-            dt_Week = time.Subtract(new TimeSpan(DayOfWeek, 0, 0, 0));
+            int daysFromMonday = (int)time.DayOfWeek - 1;
+            if (daysFromMonday == -1) { daysFromMonday = 6; }
+            dt_Week = time.Subtract(new TimeSpan(daysFromMonday, 0, 0, 0));
              // Queries the seven days from that Monday 00:00:00 to the following Sunday 23:59:59.
-             List<IndividualTaskModel> list1 = individualTaskDAL.GetListMonthDistinct(
+             List<IndividualTaskModel> li_TaskDays = individualTaskDAL.GetListMonthDistinct(
                         "(IndividualTaskTime  >='" + dt_Week.Date.ToString("yyyy-MM-dd 00:00:00") + "' and  IndividualTaskTime <='" + dt_Week.AddDays(6).Date.ToString("yyyy-MM-dd 23:59:59") + "')");
             // Buttons are visited in grid child order (Monday to Sunday), and each gets the next
             // date in its Tag.
@@ -66,7 +66,7 @@ namespace Solredex.CC.IndividualTasksUserControl
                 {
                     System.Windows.Controls.Button button = uip as System.Windows.Controls.Button;
                     button.Tag = dt_Week.ToString("yyyy-MM-dd");
-                    if (list1.Find(m => m.IndividualTaskTime == dt_Week.Date) != null)//有日程的按钮加边距标注
+                    if (li_TaskDays.Find(m => m.IndividualTaskTime == dt_Week.Date) != null)//有日程的按钮加边距标注
                     {
                         button.Margin = new Thickness(5);
                     }

@@ -72,10 +72,10 @@ namespace Solredex.CC.IndividualTasksTests
             IndividualTaskDAL weekDAL = new IndividualTaskDAL(m_Path);
             DateTime dt_Week = new DateTime(2026, 12, 7);
 
-            List<IndividualTaskModel> list1 = weekDAL.GetListMonthDistinct(
+            List<IndividualTaskModel> li_TaskDays = weekDAL.GetListMonthDistinct(
                 "(IndividualTaskTime  >='" + dt_Week.Date.ToString("yyyy-MM-dd 00:00:00") + "' and  IndividualTaskTime <='" + dt_Week.AddDays(6).Date.ToString("yyyy-MM-dd 23:59:59") + "')");
 
-            Assert.Equal(new[] { m_Day }, list1.ConvertAll(m => m.IndividualTaskTime));
+            Assert.Equal(new[] { m_Day }, li_TaskDays.ConvertAll(m => m.IndividualTaskTime));
         }
 
         [Fact]
