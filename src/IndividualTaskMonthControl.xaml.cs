@@ -12,7 +12,7 @@ namespace Solredex.CC.IndividualTasksUserControl
 	/// </summary>
 	public partial class IndividualTaskMonthControl : UserControl
 	{
-		public delegate void SelectedDatesChanged(DateTime week);//传递给父层的事件
+		public delegate void SelectedDatesChanged(DateTime time);//传递给父层的事件
 		public event SelectedDatesChanged SelectedDatesEvent;
 
 		public IndividualTaskDAL individualTaskDAL;

@@ -17,7 +17,7 @@ namespace Solredex.CC.IndividualTasksUserControl
 
         public IndividualTaskDAL individualTaskDAL;
 
-        public delegate void WeekDelegate(DateTime week);//声明委托
+        public delegate void WeekDelegate(DateTime time);//声明委托
 
         public event WeekDelegate WeekEvent;
 
